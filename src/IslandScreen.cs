@@ -82,7 +82,7 @@ namespace islandSurvivor
             if (height == 0) height = 1;
 
             Texture2D rectangleTexture = new Texture2D(ScreenManager.Game.GraphicsDevice, width, height,
-                            1, TextureUsage.None, SurfaceFormat.Color);// create the rectangle texture, 
+                            false, SurfaceFormat.Color);// create the rectangle texture, 
             // actual creation of the texture is below:      
             Color[] data = new Color[width * height];
             // if you look at the code up top, Color[] data is actually a one-dimesional array
@@ -141,7 +141,7 @@ namespace islandSurvivor
 
             // Tiles are first drawn off screen into this back-buffer-sized target, and Draw then
             // copies one window of it to the screen.
-            renderTarget = new RenderTarget2D(gd, pp.BackBufferWidth, pp.BackBufferHeight, 1, gd.DisplayMode.Format);
+            renderTarget = new RenderTarget2D(gd, pp.BackBufferWidth, pp.BackBufferHeight, false, gd.DisplayMode.Format, DepthFormat.None);
 
             font = ScreenManager.Font;
 
@@ -548,7 +548,7 @@ namespace islandSurvivor
         {
             GraphicsDevice gd = ScreenManager.GraphicsDevice;
 
-            gd.SetRenderTarget(0, renderTarget);
+            gd.SetRenderTarget(renderTarget);
 
             #region Draw Tiles
 
@@ -592,11 +592,11 @@ namespace islandSurvivor
             }
 
             spriteBatch.End();
-            gd.SetRenderTarget(0, null);
+            gd.SetRenderTarget(null);
 
 
             // the rendered tiles of the area we are currently at
-            map_buffer = renderTarget.GetTexture();
+            map_buffer = renderTarget;
             
             gd.Clear(ClearOptions.Target | ClearOptions.Stencil, Color.Black, 1, 0);
             spriteBatch.Begin();
