@@ -687,6 +687,9 @@ namespace islandSurvivor
 
             // the more you eat, the bigger the bar gets, it is the ratio times by the length of the 
             // bar when it is at the max, which is a width of 300 for the rectangle
+            // last frame's bars are drawn already, so free them before making this frame's
+            if (hungerBar != null) hungerBar.Dispose();
+            if (thirstBar != null) thirstBar.Dispose();
             hungerBar = CreateRectangle(player.hunger * 3, 10);
             thirstBar = CreateRectangle(player.thirst * 3, 10);
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using islandSurvivor;
@@ -98,6 +100,12 @@ namespace islandSurvivor.Tests
             Assert.NotEqual(World.OVER_SEAWATER, world.currentSpot());
             Assert.InRange(world.items.FindAll(item => item.name == "fruit").Count, 8, 12);
             Assert.InRange(world.items.FindAll(item => item.name == "crate").Count, 5, 9);
+
+            // each frame makes new hunger and thirst bars: last frame's must be freed
+            FieldInfo bar = typeof(IslandScreen).GetField("hungerBar", BindingFlags.NonPublic | BindingFlags.Instance);
+            Texture2D last = (Texture2D)bar.GetValue(game.islandScreen);
+            game.RunOneFrame();
+            Assert.True(last.IsDisposed);
         }
 
         [Fact]
