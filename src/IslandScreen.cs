@@ -406,16 +406,24 @@ namespace islandSurvivor
                             }
                             else if (item.name == "canteen")
                             {
-                                statusMessage("you pick up the canteen");
-                                player.addToInventory(item);
-                                world.items.Remove(item);
+                                if (player.addToInventory(item))
+                                {
+                                    statusMessage("you pick up the canteen");
+                                    world.items.Remove(item);
+                                }
+                                else
+                                    statusMessage("You can't carry anymore.");
                                 break;
                             }
                             else if (item.name == "fishing pole")
                             {
-                                statusMessage("you pick up the fishing pole");
-                                player.addToInventory(item);
-                                world.items.Remove(item);
+                                if (player.addToInventory(item))
+                                {
+                                    statusMessage("you pick up the fishing pole");
+                                    world.items.Remove(item);
+                                }
+                                else
+                                    statusMessage("You can't carry anymore.");
                                 break;
                             }
                         }

@@ -189,6 +189,15 @@ namespace islandSurvivor.Tests
             world.items.Add(crate);
             Click(island, Centre(crate), false);
             Assert.Contains(crate, world.items);
+            // with no room a canteen or a fishing pole stays on the ground too
+            Item canteen = new Item(player.pos + new Vector2(-60, 20), "canteen", 5);
+            Item pole = new Item(player.pos + new Vector2(20, -60), "fishing pole", 0);
+            world.items.Add(canteen);
+            world.items.Add(pole);
+            Click(island, Centre(canteen), false);
+            Click(island, Centre(pole), false);
+            Assert.Contains(canteen, world.items);
+            Assert.Contains(pole, world.items);
 
             Item far = new Item(player.pos + new Vector2(200, 0), "fruit", 0);
             Item fruit = new Item(player.pos - new Vector2(40, 40), "fruit", 0);
