@@ -454,16 +454,18 @@ namespace islandSurvivor
                                     // charges reach 0. A crate canteen holds 5, which gives five
                                     // drinks of 10 thirst.
                                     if (player.inventory[i].amount != 0)
-                                        player.thirst += 10;
-                                    if (player.thirst > 100)
-                                        player.thirst = 100;
-                                    statusMessage("You take a drink from your canteen.");
-                                    if (drinkEatDelay == 0)
                                     {
-                                        drinkEatDelay = 200;
-                                        drinkSound.Play();
+                                        player.thirst += 10;
+                                        if (player.thirst > 100)
+                                            player.thirst = 100;
+                                        statusMessage("You take a drink from your canteen.");
+                                        if (drinkEatDelay == 0)
+                                        {
+                                            drinkEatDelay = 200;
+                                            drinkSound.Play();
+                                        }
+                                        player.inventory[i].amount--;
                                     }
-                                    player.inventory[i].amount--;
                                     if (player.inventory[i].amount == 0)
                                         player.inventory[i] = null;
                                     break;

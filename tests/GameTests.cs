@@ -227,6 +227,11 @@ namespace islandSurvivor.Tests
             ClickSlot(island, 0, false);
             Assert.Equal(70, player.thirst);
             Assert.Null(player.inventory[0]);
+            // an empty canteen, like the starter one, gives no drink and is cleared
+            player.inventory[3] = new Item("canteen", 0);
+            ClickSlot(island, 3, false);
+            Assert.Equal(70, player.thirst);
+            Assert.Null(player.inventory[3]);
 
             ClickSlot(island, 1, false);
             Assert.Equal(60, player.hunger);
