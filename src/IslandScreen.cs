@@ -637,8 +637,11 @@ namespace islandSurvivor
                             break;
 
                         case "fishing pole":
-                        case "fish":
                             to_draw = fishing_pole;
+                            break;
+
+                        case "fish":
+                            to_draw = fish;
                             break;
 
                     }
@@ -667,7 +670,7 @@ namespace islandSurvivor
                     if (ydif > 0)
                         angle = Math.PI / 2;
                     else
-                        angle = Math.PI;
+                        angle = -Math.PI / 2;
                 }
 
                 angle += Math.PI;
