@@ -29,9 +29,9 @@ namespace islandSurvivor
             {
                 for (int x = 0; x < 100; x++)
                 {
-                    // Everything starts as sea (4). Land is laid over it, and anything left
+                    // Everything starts as sea. Land is laid over it, and anything left
                     // uncovered stays undrinkable.
-                    data[y, x] = 4;
+                    data[y, x] = OVER_SEAWATER;
                 }
             }
 
@@ -63,7 +63,7 @@ namespace islandSurvivor
             {
                 r1 = randNum.Next(sand_width - 10);
                 r2 = randNum.Next(sand_height - 10);
-                data[r2 + ob1, r1 + ob] = 0;
+                data[r2 + ob1, r1 + ob] = OVER_WATER;
             }
 
             items = new List<Item>();
