@@ -27,7 +27,6 @@ namespace islandSurvivor
 
         #region Definitions
         RenderTarget2D renderTarget;
-        Texture2D map_buffer;       //rectangle on the full world showing panning visible area
         SpriteFont font;	        // contains the games font
 
         Color color;
@@ -605,14 +604,11 @@ namespace islandSurvivor
             gd.SetRenderTarget(null);
 
 
-            // the rendered tiles of the area we are currently at
-            map_buffer = renderTarget;
-            
             gd.Clear(ClearOptions.Target | ClearOptions.Stencil, Color.Black, 1, 0);
             spriteBatch.Begin();
             // Copies a 960 by 512 window of the target, starting at 64,64, into the screen area
             // from 30,30.
-            spriteBatch.Draw(map_buffer, new Rectangle(30, 30, 960, 512), new Rectangle(64, 64, 960, 512), Color.White);
+            spriteBatch.Draw(renderTarget, new Rectangle(30, 30, 960, 512), new Rectangle(64, 64, 960, 512), Color.White);
             // draw the crashed items
             foreach (Item crashedItem in world.items)
             {
