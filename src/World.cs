@@ -36,13 +36,13 @@ namespace islandSurvivor
             }
 
             int sand_width, sand_height;
-            int ob;
+            int sand_left;
             // determine the amount of sand
             sand_width = randNum.Next(50) + 50;
             sand_height = randNum.Next(50) + 50;
-            // determine the center of the sand array
-            ob = (100 - sand_width) / 2;
-            int ob1 = (100 - sand_height) / 2;
+            // determine where the sand starts, so that it sits in the center
+            sand_left = (100 - sand_width) / 2;
+            int sand_top = (100 - sand_height) / 2;
 
             // Make the sand area
             for (int y = 0; y < sand_height; y++)
@@ -50,7 +50,7 @@ namespace islandSurvivor
                 for (int x = 0; x < sand_width; x++)
                 {
                     // Each land tile gets 1, 2 or 3, one of the three land images.
-                    data[y + ob1, x + ob] = randNum.Next(3) + 1;
+                    data[y + sand_top, x + sand_left] = randNum.Next(3) + 1;
                 }
             }
 
@@ -63,7 +63,7 @@ namespace islandSurvivor
             {
                 r1 = randNum.Next(sand_width - 10);
                 r2 = randNum.Next(sand_height - 10);
-                data[r2 + ob1, r1 + ob] = OVER_WATER;
+                data[r2 + sand_top, r1 + sand_left] = OVER_WATER;
             }
 
             items = new List<Item>();
